@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class AdManager : MonoBehaviour {
+
+	public void ShowAd(string zone){
+		Advertisement.Show(zone);
+	}
+}
