@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour {
 					CurrentError+=1;
 					this.Combo = 0;
 					this.CardFill();
-					PlayerDecisions((float)this.CurrentError/ (float)this.MaxError , (float)this.CurrentTrue/(float)this.MaxTrue, ((float)this.Combo+(float)this.Level) / ((float)this.MaxCombo+(float)this.Level), CurrentError, CurrentTrue, MaxError, MaxTrue);
+					PlayerDecisions((float)this.CurrentError/ this.MaxError , (float)this.CurrentTrue/this.MaxTrue, (float)(this.Combo+this.Level) / (this.MaxCombo+this.Level), CurrentError, CurrentTrue, MaxError, MaxTrue);
 					this.WorldChange();
 					LifeCounter = 0;
 					ErrorIcon.SetActive(true);
@@ -246,7 +246,7 @@ public class GameManager : MonoBehaviour {
 				TrueIcon.SetActive(true);
 				// Points shrink with time used: at LifeCounter 4 of 10, Level 1, Combo 3, this is
 				// 0.6 * 10 * 4 = 24.
-				float ScoreAdd = (float)(LifeCounterPeriod - LifeCounter)/(float)LifeCounterPeriod * BasePoint * (this.Level + this.Combo);
+				float ScoreAdd = (float)(LifeCounterPeriod - LifeCounter)/LifeCounterPeriod * BasePoint * (this.Level + this.Combo);
 				Score+=(int)ScoreAdd; 
 			}else{
 				ErrorIcon.SetActive(false);
@@ -264,7 +264,7 @@ public class GameManager : MonoBehaviour {
 						TrueIcon.SetActive(false);
 						this.CurrentTrue+=1;
 						TrueIcon.SetActive(true);
-				float ScoreAdd = (float)(LifeCounterPeriod - LifeCounter)/(float)LifeCounterPeriod * BasePoint * (this.Level + this.Combo);
+				float ScoreAdd = (float)(LifeCounterPeriod - LifeCounter)/LifeCounterPeriod * BasePoint * (this.Level + this.Combo);
 						Score+=(int)ScoreAdd;
 					}else{
 					ErrorIcon.SetActive(false);
@@ -320,7 +320,7 @@ public class GameManager : MonoBehaviour {
 			 this.CurrentTrue = 0;
 			}
                 
-            PlayerDecisions((float)this.CurrentError/ (float)this.MaxError , (float)this.CurrentTrue/(float)this.MaxTrue, ((float)this.Combo+(float)this.Level) / ((float)this.MaxCombo+(float)this.Level), CurrentError, CurrentTrue, MaxError, MaxTrue);
+            PlayerDecisions((float)this.CurrentError/ this.MaxError , (float)this.CurrentTrue/this.MaxTrue, (float)(this.Combo+this.Level) / (this.MaxCombo+this.Level), CurrentError, CurrentTrue, MaxError, MaxTrue);
 
 		this.CardFill();
 		this.ResetTimer();
